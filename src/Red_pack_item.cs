@@ -1,0 +1,120 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class Red_pack_item : MonoBehaviour
+{
+
+    public Text red_pack_timeTv;
+    LandEntity[] redPackItem;
+    int index;
+    int coinTime = 0;
+    Coroutine fruitTimeControl;
+
+    private void OnEnable()
+    {
+    }
+
+    /// <summary>
+    /// 刷新红包
+    /// </summary>
+    public void updateRedpackItem()
+    {
+        redPackItem = GameObject.Find("RedPackList").GetComponent<RedPackControl>().getRedPackItem;
+        if (redPackItem != null && redPackItem.Length >= 10)
+        {
+            try
+            {
+                int.TryParse(this.tag, out this.index);
+            }
+            catch (System.Exception)
+            {
+                index = 0;
+            }
+            coinTime = 0;
+            setRedPackTime(redPackItem[index].countDownSecond);
+        }
+
+
+    }
+
+    //kill协同
+    private void OnDisable()
+    {
+        if (fruitTimeControl != null)
+        {
+            Debug.Log("wxwOnDisable" + transform.tag);
+            StopCoroutine(fruitTimeControl);
+        }
+
+    }
+    /// <summary>
+    /// 点击红包领取
+    /// </summary>
+    public void onClickRedPackItem()
+    {
+        if (redPackItem != null)
+        {
+            Debug.Log("红包item" + redPackItem[index].id);
+        }
+        if (coinTime <= 0 && redPackItem != null)
+        {
+            GameObject.Find("RedPackList").GetComponent<RedPackControl>().onClickRedPackReceive(redPackItem[index].id,redPackItem[index].coinsStr);
+        }
+        else
+        {
+
+            Debug.Log("红包还在倒计时");
+        }
+
+    }
+
+    //红包倒计时或拆开
+    public void setRedPackTime(int second)
+    {
+        if (fruitTimeControl != null)
+        {
+            StopCoroutine(fruitTimeControl);
+        }
+        if (second <= 0)
+        {
+            red_pack_timeTv.text = "拆开";
+
+
+        }
+        else
+        {
+
+            red_pack_timeTv.text = UnityUtil.getCountdown(second);
+            fruitTimeControl = StartCoroutine(fruitCountDown(second));
+        }
+
+    }
+    IEnumerator fruitCountDown(int second)
+    {
+        coinTime = second;
+        while (coinTime >= 0)
+        {
+            yield return new WaitForSecondsRealtime(1);
+            if (coinTime <= 0)
+            {
+                coinTime = 0;
+                red_pack_timeTv.text = "拆开";
+                StopCoroutine(fruitTimeControl);
+                if (fruitTimeControl != null)
+                {
+                    fruitTimeControl = null;
+                }
+
+            }
+            else
+            {
+                coinTime--;
+                red_pack_timeTv.text = UnityUtil.getCountdown(coinTime);
+            }
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UiPanelControl : MonoBehaviour
+{
+    private CanvasGroup canvasGroup;
+    void Start()
+    {
+
+    }
+}
