@@ -39,20 +39,22 @@ public static class FarmExample
         for (int i = 0; i < 100 && Engine.SceneName != "FramGame"; i++)
         {
             Engine.Frame();
-            if (Screen() != shown)
+            string screen = Screen();
+            if (screen != shown)
             {
-                Show();
-                shown = Screen();
+                Show(screen);
+                shown = screen;
             }
         }
         Engine.Run(0.5f);
-        Show();
+        Show(Screen());
     }
 
     /// <summary>One typed line; a tap or message is followed by two frames so that Update and one-frame waits have run.</summary>
     public static void Command(string line)
     {
         string[] words = line.Split(' ', 3);
+        GameObject target = words.Length < 2 ? null : GameObject.Find(words[0]);
         if (words[0] == "wait" && words.Length > 1 && float.TryParse(words[1], out float seconds))
         {
             Engine.Run(seconds);
@@ -62,22 +64,22 @@ public static class FarmExample
             GameObject.Find("Toast").GetComponent<ToastHandler>().InitToast(line.Substring(5).Trim(), () => Console.WriteLine("toast done"));
             Engine.Run(0.2f);
         }
-        else if (words.Length < 2 || GameObject.Find(words[0]) == null)
+        else if (target == null)
         {
             Console.WriteLine("no active object or method: " + line);
         }
         else
         {
             object arg = words.Length < 3 ? null : int.TryParse(words[2], out int n) ? n : words[2];
-            GameObject.Find(words[0]).SendMessage(words[1], arg);
+            target.SendMessage(words[1], arg);
             Engine.Run(0.2f);
         }
-        Show();
+        Show(Screen());
     }
 
-    private static void Show()
+    private static void Show(string screen)
     {
-        Console.WriteLine("--- " + Engine.SceneName + " at " + (Engine.Frames * Engine.Step).ToString("0.0") + " s\n" + Screen());
+        Console.WriteLine("--- " + Engine.SceneName + " at " + (Engine.Frames * Engine.Step).ToString("0.0") + " s\n" + screen);
     }
 
     /// <summary>A line for each active object that shows something.</summary>
