@@ -58,8 +58,8 @@ public class RedPackControl : MonoBehaviour, GameListenerHelper.IRedPackListener
             {
                 //倒计时消失
                 redPackTimeTv.text = "";
-                //数字消失
-                redpackNumImg.SetActive(false);
+                //数字显示
+                redpackNumImg.SetActive(true);
                 redPackNumTv.text = redPackNum + "";
             }
             else

@@ -194,12 +194,15 @@ public class JobTests
     [Fact]
     public void RedPacks_CountReadyOrCountDownToSoonestThenAskAgain()
     {
-        Assert.Contains("RedPackCount: \"3\"", Play(SampleHost));
+        string ready = Play(SampleHost);
+        Assert.Contains("RedPackCount: \"3\"", ready);
+        Assert.Contains("RedPackNumImg", ready);
         Assert.Contains("RedPackCount: \"8\"", Play(null));
         string counting = "{" + LoadReply + ", \"onGetRedPackList\": {\"reply\": \"onRedPackListResult\", \"json\": {\"redPackList\": [{\"id\": 1, \"countDownSecond\": 9}, {\"id\": 2, \"countDownSecond\": 3}]}}}";
         string screen = Play(counting);
         Assert.Contains("RedPackCount: \"0\"", screen);
         Assert.Contains("RedPackTime: \"00:00:03\"", screen);
+        Assert.DoesNotContain("RedPackNumImg", screen);
         FarmExample.Command("wait 3");
         Assert.Contains("RedPackTime: \"00:00:00\"", FarmExample.Screen());
         Assert.Equal(1, Calls("onGetRedPackList"));
