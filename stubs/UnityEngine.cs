@@ -349,15 +349,13 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        private byte[] data;
-
         public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
         }
 
-        /// <summary>Keeps the bytes; a PNG gives its size from its header. False for anything else.</summary>
+        /// <summary>A PNG gives its size from its header. False for anything else.</summary>
         public bool LoadImage(byte[] bytes)
         {
             byte[] png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
@@ -365,7 +363,6 @@ namespace UnityEngine
             {
                 return false;
             }
-            data = bytes;
             width = (bytes[16] << 24) | (bytes[17] << 16) | (bytes[18] << 8) | bytes[19];
             height = (bytes[20] << 24) | (bytes[21] << 16) | (bytes[22] << 8) | bytes[23];
             return true;
