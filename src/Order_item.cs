@@ -163,7 +163,7 @@ public class Order_item : MonoBehaviour
             orderProRed.gameObject.SetActive(true);
             orderProGray.fillAmount = 1;
             orderProGreed.fillAmount = 0;
-            orderProRed.fillAmount = (float)ownNum / (float)targetNum;
+            orderProRed.fillAmount = (float)ownNum / targetNum;
         }
     }
 
@@ -177,6 +177,6 @@ public class Order_item : MonoBehaviour
     {
         orderNameDialogTv.text = name;
         orderNumDialogTv.text = ownNum + "/" + targetNum;
-        orderProDialogGreed.fillAmount = (float)ownNum / (float)targetNum;
+        orderProDialogGreed.fillAmount = (float)ownNum / targetNum;
     }
 }
