@@ -20,7 +20,7 @@ public class RedPackControl : MonoBehaviour, GameListenerHelper.IRedPackListener
     private int minTime;
     private int redPackNum;
     private int coinTime = 0;
-    private Coroutine fruitTimeControl = null;
+    private Coroutine redPackTimeControl = null;
     /// <summary>
     /// Set just before each list request and read when the result arrives, so the latest request
     /// decides whether the list pops up.
@@ -207,9 +207,9 @@ public class RedPackControl : MonoBehaviour, GameListenerHelper.IRedPackListener
     private void setRedPackTime(int second)
     {
         // Stop the old countdown first so only one coroutine changes the label.
-        if (fruitTimeControl != null)
+        if (redPackTimeControl != null)
         {
-            StopCoroutine(fruitTimeControl);
+            StopCoroutine(redPackTimeControl);
         }
         if (second <= 0)
         {
@@ -218,11 +218,11 @@ public class RedPackControl : MonoBehaviour, GameListenerHelper.IRedPackListener
         else
         {
             redPackTimeTv.text = UnityUtil.getCountdown(second);
-            fruitTimeControl = StartCoroutine(fruitCountDown(second));
+            redPackTimeControl = StartCoroutine(redPackCountDown(second));
         }
     }
 
-    IEnumerator fruitCountDown(int second)
+    IEnumerator redPackCountDown(int second)
     {
         coinTime = second;
         // WaitForSecondsRealtime ignores Time.timeScale. With second = 3 the label shows 2, 1 and
@@ -233,10 +233,10 @@ public class RedPackControl : MonoBehaviour, GameListenerHelper.IRedPackListener
             if (coinTime <= 0)
             {
                 redPackTimeTv.text = "";
-                StopCoroutine(fruitTimeControl);
-                if (fruitTimeControl != null)
+                StopCoroutine(redPackTimeControl);
+                if (redPackTimeControl != null)
                 {
-                    fruitTimeControl = null;
+                    redPackTimeControl = null;
                 }
                 redPackListDataUpdate();
             }

@@ -11,7 +11,7 @@ public class Red_pack_item : MonoBehaviour
     LandEntity[] redPackItem;
     int index;
     int coinTime = 0;
-    Coroutine fruitTimeControl;
+    Coroutine redPackTimeControl;
 
     private void OnEnable()
     {
@@ -43,10 +43,10 @@ public class Red_pack_item : MonoBehaviour
     //kill协同
     private void OnDisable()
     {
-        if (fruitTimeControl != null)
+        if (redPackTimeControl != null)
         {
             Debug.Log("wxwOnDisable" + transform.tag);
-            StopCoroutine(fruitTimeControl);
+            StopCoroutine(redPackTimeControl);
         }
 
     }
@@ -74,9 +74,9 @@ public class Red_pack_item : MonoBehaviour
     //红包倒计时或拆开
     public void setRedPackTime(int second)
     {
-        if (fruitTimeControl != null)
+        if (redPackTimeControl != null)
         {
-            StopCoroutine(fruitTimeControl);
+            StopCoroutine(redPackTimeControl);
         }
         if (second <= 0)
         {
@@ -88,11 +88,11 @@ public class Red_pack_item : MonoBehaviour
         {
 
             red_pack_timeTv.text = UnityUtil.getCountdown(second);
-            fruitTimeControl = StartCoroutine(fruitCountDown(second));
+            redPackTimeControl = StartCoroutine(redPackCountDown(second));
         }
 
     }
-    IEnumerator fruitCountDown(int second)
+    IEnumerator redPackCountDown(int second)
     {
         coinTime = second;
         while (coinTime >= 0)
@@ -102,10 +102,10 @@ public class Red_pack_item : MonoBehaviour
             {
                 coinTime = 0;
                 red_pack_timeTv.text = "拆开";
-                StopCoroutine(fruitTimeControl);
-                if (fruitTimeControl != null)
+                StopCoroutine(redPackTimeControl);
+                if (redPackTimeControl != null)
                 {
-                    fruitTimeControl = null;
+                    redPackTimeControl = null;
                 }
 
             }
