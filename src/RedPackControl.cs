@@ -19,7 +19,7 @@ public class RedPackControl : MonoBehaviour, GameListenerHelper.IRedPackListener
     private bool isUpdate = false;
     private int minTime;
     private int redPackNum;
-    private int coinTime = 0;
+    private int remainSecond = 0;
     private Coroutine redPackTimeControl = null;
     /// <summary>
     /// Set just before each list request and read when the result arrives, so the latest request
@@ -224,13 +224,13 @@ public class RedPackControl : MonoBehaviour, GameListenerHelper.IRedPackListener
 
     IEnumerator redPackCountDown(int second)
     {
-        coinTime = second;
+        remainSecond = second;
         // WaitForSecondsRealtime ignores Time.timeScale. With second = 3 the label shows 2, 1 and
         // 0 on the next ticks; the tick after that clears it and requests a fresh list.
-        while (coinTime >= 0)
+        while (remainSecond >= 0)
         {
             yield return new WaitForSecondsRealtime(1f);
-            if (coinTime <= 0)
+            if (remainSecond <= 0)
             {
                 redPackTimeTv.text = "";
                 StopCoroutine(redPackTimeControl);
@@ -242,8 +242,8 @@ public class RedPackControl : MonoBehaviour, GameListenerHelper.IRedPackListener
             }
             else
             {
-                coinTime--;
-                redPackTimeTv.text = UnityUtil.getCountdown(coinTime);
+                remainSecond--;
+                redPackTimeTv.text = UnityUtil.getCountdown(remainSecond);
             }
         }
     }

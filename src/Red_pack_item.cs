@@ -10,7 +10,7 @@ public class Red_pack_item : MonoBehaviour
     public Text red_pack_timeTv;
     LandEntity[] redPackItem;
     int index;
-    int coinTime = 0;
+    int remainSecond = 0;
     Coroutine redPackTimeControl;
 
     private void OnEnable()
@@ -33,7 +33,7 @@ public class Red_pack_item : MonoBehaviour
             {
                 index = 0;
             }
-            coinTime = 0;
+            remainSecond = 0;
             setRedPackTime(redPackItem[index].countDownSecond);
         }
 
@@ -59,7 +59,7 @@ public class Red_pack_item : MonoBehaviour
         {
             Debug.Log("红包item" + redPackItem[index].id);
         }
-        if (coinTime <= 0 && redPackItem != null)
+        if (remainSecond <= 0 && redPackItem != null)
         {
             GameObject.Find("RedPackList").GetComponent<RedPackControl>().onClickRedPackReceive(redPackItem[index].id,redPackItem[index].coinsStr);
         }
@@ -94,13 +94,13 @@ public class Red_pack_item : MonoBehaviour
     }
     IEnumerator redPackCountDown(int second)
     {
-        coinTime = second;
-        while (coinTime >= 0)
+        remainSecond = second;
+        while (remainSecond >= 0)
         {
             yield return new WaitForSecondsRealtime(1);
-            if (coinTime <= 0)
+            if (remainSecond <= 0)
             {
-                coinTime = 0;
+                remainSecond = 0;
                 red_pack_timeTv.text = "拆开";
                 StopCoroutine(redPackTimeControl);
                 if (redPackTimeControl != null)
@@ -111,8 +111,8 @@ public class Red_pack_item : MonoBehaviour
             }
             else
             {
-                coinTime--;
-                red_pack_timeTv.text = UnityUtil.getCountdown(coinTime);
+                remainSecond--;
+                red_pack_timeTv.text = UnityUtil.getCountdown(remainSecond);
             }
 
         }

@@ -25,7 +25,7 @@ public class TitleControl : MonoBehaviour,GameListenerHelper.IHomeListener
     private string coinValue = "";
     private string subClockValue = "";
     private bool isLoadSuccess = false;
-    private int coinTime = 0;
+    private int remainSecond = 0;
     private Coroutine timeControl = null;
 
     private HomeInfoEntity tempHomeInfo;
@@ -180,15 +180,15 @@ public class TitleControl : MonoBehaviour,GameListenerHelper.IHomeListener
         // Needs an object named "dialog" with a DialogControl; without it this throws and the
         // timer and image below are skipped.
         GameObject.Find("dialog").GetComponent<DialogControl>().CloudSpeedNum = home.cloudNum;
-        // Stop the running timer so only one coroutine counts down coinTime.
+        // Stop the running timer so only one coroutine counts down remainSecond.
         if (timeControl != null)
         {
             StopCoroutine(timeControl);
         }
-        coinTime = home.cloudSecond;
+        remainSecond = home.cloudSecond;
         if ( home.cloudSecond > 0)
         {
-            cloudSpeedTimeTv.text = UnityUtil.getCountdown(coinTime);
+            cloudSpeedTimeTv.text = UnityUtil.getCountdown(remainSecond);
             timeBg.gameObject.SetActive(true);
             timeControl = StartCoroutine(timeConteller());
         }
@@ -215,32 +215,32 @@ public class TitleControl : MonoBehaviour,GameListenerHelper.IHomeListener
         }
     }
     /// <summary>
-    /// Shares coinTime with the running timer, so setting it changes what the next tick shows.
+    /// Shares remainSecond with the running timer, so setting it changes what the next tick shows.
     /// </summary>
     public int CloudSpeedTime
     {
-        get { return coinTime; }
-        set { coinTime = value; }
+        get { return remainSecond; }
+        set { remainSecond = value; }
     }
 
     IEnumerator timeConteller()
     {
        
-        // With coinTime = 2 the label shows 1, then 0; the tick after that hides the timer
+        // With remainSecond = 2 the label shows 1, then 0; the tick after that hides the timer
         // background.
-        while ( coinTime >= 0)
+        while ( remainSecond >= 0)
         {
             yield return new WaitForSecondsRealtime(1f);
-            if ( coinTime <= 0)
+            if ( remainSecond <= 0)
             {
                 timeBg.gameObject.SetActive(false);
                 StopCoroutine(timeControl);
             }
             else
             {
-                coinTime--;
+                remainSecond--;
             }
-            cloudSpeedTimeTv.text = UnityUtil.getCountdown(coinTime);
+            cloudSpeedTimeTv.text = UnityUtil.getCountdown(remainSecond);
         }
     }
 
