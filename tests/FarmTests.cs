@@ -1,5 +1,5 @@
-// One test a job of shared/DESIGN.md, then the rules and error paths they rest on. Each test
-// starts the game as the example does, types its lines and reads the screen and the host's calls.
+// Each test starts the game as the example does, types its lines and reads the screen and the
+// host's calls.
 using System;
 using System.IO;
 using System.Linq;
@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class FarmTests
 {
     private static readonly string SampleHost = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "host.json"));
     private const string LoadReply = "\"getListLandNew\": {\"object\": \"LoadIng\", \"reply\": \"loadLandListSuccess\", \"json\": {\"landList\": []}}";
